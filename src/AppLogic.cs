@@ -464,11 +464,11 @@ namespace TKCApp
                     // Zapisanie pliku
                     seq.Current = 30;
                     seq.Check(File.Exists(desktopPath + "/Moje kompetencje/Kosztorys.xlsx"), true, false);
-                    seq.Current = 31;
                 }
                 catch (Exception ex) { }
 
                 // Chrome
+                seq.Current = 31;
                 try
                 {
                     if (!disableBrowserActions && chromes.Length > 0)
@@ -486,12 +486,11 @@ namespace TKCApp
                         // Skopiowany adres
                         seq.Check(Clipboard.GetText().Contains(Data.labDesc), true, false);
                     }
-
-                    seq.Current = 37;
                 }
                 catch (Exception ex) { }
 
                 // Word 3
+                seq.Current = 37;
                 try
                 {
                     if (doc != null)
@@ -537,14 +536,13 @@ namespace TKCApp
                             seq.Current -= 9;
                         seq.Check(File.Exists(desktopPath + "/Moje kompetencje/dni tygodnia.docx"), true, false);
                     }
-
-                    seq.Current = 46;
-                    if (disableBrowserActions)
-                        seq.Current -= 9;
                 }
                 catch (Exception ex) { }
 
                 // Explorer 2
+                seq.Current = 46;
+                if (disableBrowserActions)
+                    seq.Current -= 9;
                 try
                 {
                     // Usunięcie pliku
@@ -552,12 +550,11 @@ namespace TKCApp
 
                     // Opróżnienie kosza
                     seq.Check(Extensions.GetRecycleBinSize() == 0, true, true);
-
-                    seq.Current = 48;
                 }
                 catch (Exception ex) { }
 
                 // Chrome 2
+                seq.Current = 48;
                 try
                 {
                     if (!disableBrowserActions && chromes.Length > 0)

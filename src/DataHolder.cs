@@ -28,7 +28,7 @@ namespace TKCApp
 
             public int score;
             public int maxScore;
-            public string finishTime;
+            public string finishTime = "";
             public AppType appType;
 
             public Stage GetStage(int _id)
