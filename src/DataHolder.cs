@@ -97,7 +97,7 @@ namespace TKCApp
                 if (!started) return false;
                 for (int i = 0; i < stages.Length; ++i)
                 {
-                    if (stages[i].active == false) return true;
+                    if (stages[i].active == true) return true;
                 }
                 return false;
             }

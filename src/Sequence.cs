@@ -27,7 +27,7 @@ namespace TKCApp
         public bool Check(bool _value, bool _conditions = true, bool _sequential = false, int _id = -1)
         {
             int id = _id > -1 ? _id : currentRequirement;
-            bool value = requirements[id].completed || (_value == true && _conditions && (!_sequential || (_sequential == true && requirements[id == 0 ? 0 : id-1].completed)));
+            bool value = requirements[id].completed || (_value == true && _conditions && (!_sequential || (_sequential == true && (id == 0 || requirements[id-1].completed))));
             requirements[id].completed = value;
             if(value && requirements[id].finishTime == "") requirements[id].finishTime = String.Format("{0:D2}:{1:D2}", AppLogic.sequenceTime.Minutes, AppLogic.sequenceTime.Seconds);
 
@@ -50,6 +50,7 @@ namespace TKCApp
             foreach (Requirement x in requirements)
             {
                 x.completed = false;
+                x.finishTime = "";
             }
         }
 

@@ -29,6 +29,8 @@ namespace TKCApp.Tests
             seq.ResetQueue();
             seq.Check(true);
             Assert.True(seq.Check(true, true, true));
+
+            Assert.True(NewSequence().Check(true, true, true));
         }
 
         [Fact]
@@ -42,6 +44,11 @@ namespace TKCApp.Tests
             seq.ResetQueue();
             Assert.True(seq.Check(false));
             Assert.Equal("01:05", seq.requirements[0].finishTime);
+
+            seq.Clear();
+            seq.ResetQueue();
+            seq.Check(true);
+            Assert.Equal("03:00", seq.requirements[0].finishTime);
             AppLogic.sequenceTime = System.TimeSpan.Zero;
         }
 
@@ -74,6 +81,18 @@ namespace TKCApp.Tests
             Assert.Equal(3, data.Excel.score);
             Assert.Equal(3, data.Excel.maxScore);
             Assert.Equal(0, data.Outlook.maxScore);
+        }
+
+        [Fact]
+        public void HasActiveStageOnlyWhenAStageIsActive()
+        {
+            var outlook = new ExerciseData().Outlook;
+            outlook.SetFinishedStage(0);
+            outlook.SetActiveStage(0);
+            Assert.False(outlook.HasActiveStage());
+
+            outlook.SetActiveStage(1);
+            Assert.True(outlook.HasActiveStage());
         }
     }
 }
