@@ -18,8 +18,6 @@ namespace TKCApp.Tests
             AppLogic.sequenceTime = TimeSpan.Zero;
             Data.sequences[0].requirements = requirements;
             Data.sequences[0].Clear();
-            foreach (var req in requirements)
-                req.finishTime = "";
             if (Directory.Exists(tempPath))
                 Directory.Delete(tempPath, true);
         }
