@@ -104,7 +104,7 @@ namespace TKCApp
             // Inicjalizacja głównego wątku - sprawdzanie stopera i sekwencji
             threadTimer = new DispatcherTimer();
             threadTimer.Interval = TimeSpan.FromSeconds(checkingInterval);
-            threadTimer.Tick += delegate(object sedner, EventArgs e)
+            threadTimer.Tick += delegate(object sender, EventArgs e)
             {
                 // Sprawdzanie stopera na bieżąco
                 sequenceTime = stopWatch.Elapsed;
@@ -345,11 +345,11 @@ namespace TKCApp
                     // Otwarty word z odpowiednim plikiem, etc
                     if (doc != null && doc.Name == "BELVONO-PIB.docx")
                     {
-                        bool firstLetterLower = true;
+                        bool firstLetterUpper = true;
                         for (int i = 3; i < 6; i++)
                             if (char.IsLower(doc.Paragraphs[i].Range.Text.ToString()[0]))
                             {
-                                firstLetterLower = false;
+                                firstLetterUpper = false;
                                 break;
 
                             }
@@ -374,7 +374,7 @@ namespace TKCApp
                         // Tytuł podkreślony
                         seq.Check(Extensions.SelectSentence(doc, 0).Font.Underline != 0, true, false);
                         // Podpunkty zaczynają się wielką literą
-                        seq.Check(firstLetterLower, true, false);
+                        seq.Check(firstLetterUpper, true, false);
 
                         // Skopiowanie dwóch pierwszych zdań
                         seq.Check(Clipboard.GetText().Replace(".", "") == Extensions.SelectWordRange(doc, "Przed ganek", "nareszcie").Text.Replace(".", ""), true, false);
@@ -411,10 +411,10 @@ namespace TKCApp
                         // Otwarty outlook
                         seq.Check(outlook.ActiveExplorer().Session != null, true, false);
 
-                        var outbox = outlook.ActiveExplorer().Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail).Items;
-                        var sentbox = outlook.ActiveExplorer().Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox).Items;
+                        var sentbox = outlook.ActiveExplorer().Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail).Items;
+                        var inbox = outlook.ActiveExplorer().Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox).Items;
 
-                        Outlook.MailItem mail = (Outlook.MailItem)outbox.GetLast();
+                        Outlook.MailItem mail = (Outlook.MailItem)sentbox.GetLast();
                         if (mail.CreationTime > outlookOpenTime)
                         {
                             // Nowa wiadomość
@@ -443,20 +443,20 @@ namespace TKCApp
                 seq.Current = 25;
                 try
                 {
-                    List<string> pivotTableFormulas = new List<string>() { "=SUM(B3:B5)", "=SUM(B3,B4,B5)" };
+                    List<string> sumFormulas = new List<string>() { "=SUM(B3:B5)", "=SUM(B3,B4,B5)" };
                     Excel.Worksheet worksheet = (Excel.Worksheet)excel.ActiveSheet;
-                    Microsoft.Office.Interop.Excel.Range pivotRange = excel.get_Range("B6");
+                    Microsoft.Office.Interop.Excel.Range sumCell = excel.get_Range("B6");
 
                     // Otwarty plik
                     seq.Check(excel.ActiveWorkbook.Name == "Kosztorys.xlsx", true, false);
                     seq.Check(seq.requirements[seq.Current - 1].completed, true, false);
 
-                    if (worksheet != null && pivotRange != null)
+                    if (worksheet != null && sumCell != null)
                     {
-                        // Pivot sum
-                        seq.Check(pivotTableFormulas.Contains(pivotRange.Formula.ToString().ToUpper()), true, false);
-                        // Pivot czerwony
-                        seq.Check(pivotRange.Interior.ColorIndex == 3, true, false);
+                        // Suma
+                        seq.Check(sumFormulas.Contains(sumCell.Formula.ToString().ToUpper()), true, false);
+                        // Suma na czerwono
+                        seq.Check(sumCell.Interior.ColorIndex == 3, true, false);
                         // Wykres
                         seq.Check(worksheet.ChartObjects().Count > 0 && ((Excel.ChartObject)worksheet.ChartObjects(1)).Chart.ChartTitle.Formula == "Cena", true, false);
                     }
