@@ -174,7 +174,7 @@ namespace TKCApp
 
                 // Ubij chrome, gdy otwarty
                 if (!disableBrowserActions)
-                    TKCApp.Extensions.KillChrome();
+                    Extensions.KillChrome();
 
                 StartThreads();
                 CheckSequence();
@@ -297,7 +297,7 @@ namespace TKCApp
 
                 // Pobieramy czcionki
                 Word.Font docFont = null;
-                Microsoft.Office.Interop.Word.Document doc = null;
+                Word.Document doc = null;
                 if (word != null && word.Documents.Count > 0)
                 {
                     doc     = word.ActiveDocument;
@@ -347,7 +347,7 @@ namespace TKCApp
                     {
                         bool firstLetterUpper = true;
                         for (int i = 3; i < 6; i++)
-                            if (char.IsLower(doc.Paragraphs[i].Range.Text.ToString()[0]))
+                            if (char.IsLower(doc.Paragraphs[i].Range.Text[0]))
                             {
                                 firstLetterUpper = false;
                                 break;
@@ -445,7 +445,7 @@ namespace TKCApp
                 {
                     List<string> sumFormulas = new List<string>() { "=SUM(B3:B5)", "=SUM(B3,B4,B5)" };
                     Excel.Worksheet worksheet = (Excel.Worksheet)excel.ActiveSheet;
-                    Microsoft.Office.Interop.Excel.Range sumCell = excel.get_Range("B6");
+                    Excel.Range sumCell = excel.get_Range("B6");
 
                     // Otwarty plik
                     seq.Check(excel.ActiveWorkbook.Name == "Kosztorys.xlsx", true, false);
@@ -498,7 +498,7 @@ namespace TKCApp
                         if (!disableBrowserActions)
                         {
                             // Skopiowany profil
-                            seq.Check(doc.Content.Text.Contains("fizjologiczne kryteria bezpieczeństwa osób wykonujących pracę o szczególnym charakterze"), true, false);
+                            seq.Check(doc.Content.Text.Contains(Data.labDesc), true, false);
 
                             // Wstawiony obraz
                             seq.Check(doc.Content.InlineShapes.Count > 0, true, false);
@@ -588,7 +588,7 @@ namespace TKCApp
             {
                 word = null;
 
-                string message = string.Format("{0}\n{1}", ex.Message.ToString(), ex.StackTrace);
+                string message = string.Format("{0}\n{1}", ex.Message, ex.StackTrace);
                 if (debugMode)
                     Console.WriteLine(message);
                 else if (!hideMessageBoxes || !ex.Message.Contains("Call was rejected"))
@@ -653,7 +653,7 @@ namespace TKCApp
             foreach (var b in baseData)
             {
                 textWriter.WriteLine(string.Format("{0};{1};{2};{3};{4};",
-                    ConvertAppTypeToPolish(b.appType.ToString()), b.maxScore, b.score, ((float)b.score / (float)b.maxScore * 100).ToString() + "%", b.finishTime)
+                    ConvertAppTypeToPolish(b.appType.ToString()), b.maxScore, b.score, ((float)b.score / b.maxScore * 100).ToString() + "%", b.finishTime)
                 );
 
                 allMaxScore += b.maxScore;
@@ -661,7 +661,7 @@ namespace TKCApp
             }
 
             // Wiersz "Ogólem"
-            textWriter.WriteLine(string.Format("{0};{1};{2};{3};{4};", "Ogółem", allMaxScore, allScore, ((float)allScore / (float)allMaxScore * 100).ToString() + "%", ""));
+            textWriter.WriteLine(string.Format("{0};{1};{2};{3};{4};", "Ogółem", allMaxScore, allScore, ((float)allScore / allMaxScore * 100).ToString() + "%", ""));
 
             // "------------"
             string lastLine = "";

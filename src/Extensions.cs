@@ -84,8 +84,7 @@ namespace TKCApp
                     if (patterns.Length > 0)
                     {
                         ValuePattern val = (ValuePattern)elementTmp.GetCurrentPattern(patterns[0]);
-                        string s = val.Current.Value;
-                        return s;
+                        return val.Current.Value;
                     }
                 }
             }
