@@ -83,8 +83,8 @@ namespace TKCApp
 
                     Button b = new Button()
                     {
-                        Background = System.Windows.Media.Brushes.White,
-                        BorderBrush = System.Windows.Media.Brushes.Black,
+                        Background = Brushes.White,
+                        BorderBrush = Brushes.Black,
                         Height = 30,
                         Width = 150,
                         Margin = new Thickness(0, 20, 0, 10),
@@ -100,8 +100,8 @@ namespace TKCApp
                         Text = req.name,
                         FontSize = 20,
                         Padding = new Thickness(0, 0, 0, 5),
-                        TextAlignment = System.Windows.TextAlignment.Center,
-                        TextWrapping = System.Windows.TextWrapping.Wrap,
+                        TextAlignment = TextAlignment.Center,
+                        TextWrapping = TextWrapping.Wrap,
                         Margin = new Thickness(30, 0, 30, 0)
                     };
                     
@@ -118,10 +118,10 @@ namespace TKCApp
                     {
                         Text = (req.completed ? "wykonano\n    " + req.score.ToString() : "nie wykonano\n    0")
                         + "/" + req.score.ToString() + " pkt",
-                        HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
+                        HorizontalAlignment = HorizontalAlignment.Center,
                         Padding = new Thickness(0, 0, 0, 20),
                         Foreground = req.completed ? Brushes.LightGreen : Brushes.IndianRed,
-                        TextAlignment = System.Windows.TextAlignment.Center,
+                        TextAlignment = TextAlignment.Center,
                         FontSize = 14
                     });
 
@@ -147,8 +147,8 @@ namespace TKCApp
                     Text = "Jeśli wykonałeś zadania kliknij przycisk Zakończ test",
                     FontSize = 20,
                     Padding = new Thickness(0, 50, 0, 50),
-                    TextAlignment = System.Windows.TextAlignment.Center,
-                    TextWrapping = System.Windows.TextWrapping.Wrap,
+                    TextAlignment = TextAlignment.Center,
+                    TextWrapping = TextWrapping.Wrap,
                     Margin = new Thickness(30, 0, 30, 0)
                 };
 
