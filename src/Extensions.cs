@@ -69,21 +69,21 @@ namespace TKCApp
             return recycleBin.Items().Count;
         }
 
-        public static string GetChromeURL(Process[] tempChrome = null)
+        public static string GetChromeURL(Process[] chromes = null)
         {
-            Process[] procsChrome = tempChrome ?? Process.GetProcessesByName("chrome");
+            Process[] procsChrome = chromes ?? Process.GetProcessesByName("chrome");
             foreach (Process chrome in procsChrome)
             {
                 if (chrome.MainWindowHandle == IntPtr.Zero) continue;
                 AutomationElement element = AutomationElement.FromHandle(chrome.MainWindowHandle);
-                AutomationElementCollection eleElements = element.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Edit));
-                AutomationElement elementTmp = eleElements[0];
-                if (elementTmp != null)
+                AutomationElementCollection edits = element.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Edit));
+                AutomationElement addressBar = edits[0];
+                if (addressBar != null)
                 {
-                    AutomationPattern[] patterns = elementTmp.GetSupportedPatterns();
+                    AutomationPattern[] patterns = addressBar.GetSupportedPatterns();
                     if (patterns.Length > 0)
                     {
-                        ValuePattern val = (ValuePattern)elementTmp.GetCurrentPattern(patterns[0]);
+                        ValuePattern val = (ValuePattern)addressBar.GetCurrentPattern(patterns[0]);
                         return val.Current.Value;
                     }
                 }
@@ -91,21 +91,21 @@ namespace TKCApp
             return null;
         }
 
-        public static bool ChangeChromeURL(string targetURL, string requirement, Process[] tempChrome = null)
+        public static bool ChangeChromeURL(string targetURL, string requirement, Process[] chromes = null)
         {
-            Process[] procsChrome = tempChrome ?? Process.GetProcessesByName("chrome");
+            Process[] procsChrome = chromes ?? Process.GetProcessesByName("chrome");
             foreach (Process chrome in procsChrome)
             {
                 if (chrome.MainWindowHandle == IntPtr.Zero) continue;
                 AutomationElement element = AutomationElement.FromHandle(chrome.MainWindowHandle);
-                AutomationElementCollection eleElements = element.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Edit));
-                AutomationElement elementTmp = eleElements[0];
-                if (elementTmp != null)
+                AutomationElementCollection edits = element.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Edit));
+                AutomationElement addressBar = edits[0];
+                if (addressBar != null)
                 {
-                    AutomationPattern[] patterns = elementTmp.GetSupportedPatterns();
+                    AutomationPattern[] patterns = addressBar.GetSupportedPatterns();
                     if (patterns.Length > 0)
                     {
-                        ValuePattern val = (ValuePattern)elementTmp.GetCurrentPattern(patterns[0]);
+                        ValuePattern val = (ValuePattern)addressBar.GetCurrentPattern(patterns[0]);
                         if (val.Current.Value.Contains(requirement) || String.IsNullOrEmpty(requirement))
                         {
                             val.SetValue(targetURL);
