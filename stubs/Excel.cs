@@ -1,4 +1,4 @@
-// Stand-in for the interop assembly of Office and the Windows shell (Microsoft.Office.Interop.Excel):
+// Stand-in for the Excel interop assembly (Microsoft.Office.Interop.Excel):
 // only the types and members that src/ calls. On Windows with Office, the real interop assembly takes its place.
 namespace Microsoft.Office.Interop.Excel
 {

@@ -1,4 +1,4 @@
-// Stand-in for the interop assembly of Office and the Windows shell (Microsoft.Office.Interop.Outlook):
+// Stand-in for the Outlook interop assembly (Microsoft.Office.Interop.Outlook):
 // only the types and members that src/ calls. On Windows with Office, the real interop assembly takes its place.
 using System;
 

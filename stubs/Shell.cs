@@ -1,4 +1,4 @@
-// Stand-in for the interop assemblies of Office and the Windows shell (Shell32, SHDocVw):
+// Stand-in for the interop assemblies of the Windows shell (Shell32, SHDocVw):
 // only the types and members that src/ calls. On Windows, the real interop assemblies take their place.
 using System.Collections;
 

@@ -1,4 +1,4 @@
-// Stand-in for the interop assembly of Office and the Windows shell (Microsoft.Office.Interop.Word):
+// Stand-in for the Word interop assembly (Microsoft.Office.Interop.Word):
 // only the types and members that src/ calls. On Windows with Office, the real interop assembly takes its place.
 namespace Microsoft.Office.Interop.Word
 {
