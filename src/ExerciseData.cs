@@ -8,13 +8,13 @@ namespace TKCApp
         public BaseData Browser = new BaseData(2, AppType.Browser);
         public BaseData Explorer = new BaseData(2, AppType.Explorer);
 
-        public void AddUpScore(Sequence.Requirement req, BaseData[] datas)
+        public void AddUpScore(Sequence.Requirement req, BaseData[] sections)
         {
-            foreach (var d in datas)
+            foreach (var section in sections)
             {
-                if (d.appType == req.appType)
+                if (section.appType == req.appType)
                 {
-                    d.AddUpScore(req);
+                    section.AddUpScore(req);
                 }
             }
         }
@@ -39,9 +39,9 @@ namespace TKCApp
             public void FinalCheck()
             {
                 if (completed) return;
-                foreach(var d in Data.sequences[AppLogic.currentSequenceIndex].requirements)
+                foreach(var req in Data.sequences[AppLogic.currentSequenceIndex].requirements)
                 {
-                    if (d.appType == this.appType && d.completed == false) return;
+                    if (req.appType == this.appType && req.completed == false) return;
                 }
                 if (finishTime == "") finishTime = Singleton<AppLogic>.Instance.GetExerciseTime();
                 completed = true;
